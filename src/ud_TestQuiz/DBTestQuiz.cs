@@ -120,14 +120,14 @@ namespace ud_TestQuiz.Business
         public static int GetCount()
         {
             object result = SqlHelper.ExecuteScalar(ConnectionString(), CommandType.StoredProcedure, 
-                "ud_TestQuiz_GetCount", (SqlParameter[])null);
+                "ud_TestQuiz_GetCount", null);
             return Convert.ToInt32(result); 
         }
 
         public static IDataReader GetAll()
         {
             return SqlHelper.ExecuteReader(ConnectionString(), CommandType.StoredProcedure, 
-                "ud_TestQuiz_SelectAll", (SqlParameter[])null); 
+                "ud_TestQuiz_SelectAll", null); 
         }
 
 
